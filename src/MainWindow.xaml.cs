@@ -166,6 +166,7 @@ namespace OSTExctactorProApp
         {
             _OpenOLMFilePanel.IsEnabled = true;
             _FolderView.IsEnabled = true;
+            _ExportSettingsPanel.IsEnabled = true;
             _ExportSettingsPanel.Visibility = Visibility.Visible;
             _ExportProgressPanel.Visibility = Visibility.Hidden;
             _ExportButton.IsEnabled = true;
@@ -241,6 +242,7 @@ namespace OSTExctactorProApp
                 else
                 {
                     // This only sets the flag; the export thread checks it and stops on its own.
+                    ProcessCloseRequest = true;
                     _exportProgressProxy.Canceled = true;
                 }
             }
