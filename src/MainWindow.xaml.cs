@@ -233,7 +233,9 @@ namespace OSTExctactorProApp
         /// </summary>
         void Window_Closing(object sender, CancelEventArgs e)
         {
-            if (_exportProgressProxy != null)
+            // The export thread may clear the field while the dialog is open, so a copy is kept.
+            ProgressWindowProxy exportProgressProxy = _exportProgressProxy;
+            if (exportProgressProxy != null)
             {
                 if (MessageBox.Show("Do you want to abort Export process and close OST Extractor Pro ?", "OST Extractor Pro Alert", MessageBoxButton.YesNo) == MessageBoxResult.No)
                 {
@@ -243,7 +245,7 @@ namespace OSTExctactorProApp
                 {
                     // This only sets the flag; the export thread checks it and stops on its own.
                     ProcessCloseRequest = true;
-                    _exportProgressProxy.Canceled = true;
+                    exportProgressProxy.Canceled = true;
                 }
             }
         }
