@@ -13,9 +13,9 @@ namespace OSTExctactorProApp
     {
         private MainWindow _progressStatusWindow;
 
-        public LoadingProgressProxy(MainWindow handleMe)
+        public LoadingProgressProxy(MainWindow progressStatusWindow)
         {
-            _progressStatusWindow = handleMe;
+            _progressStatusWindow = progressStatusWindow;
         }
 
         public bool Canceled { get; set; }

@@ -14,9 +14,9 @@ namespace OSTExctactorProApp
     {
         private MainWindow _progressStatusWindow;
 
-        public ProgressWindowProxy(MainWindow handleMe)
+        public ProgressWindowProxy(MainWindow progressStatusWindow)
         {
-            _progressStatusWindow = handleMe;
+            _progressStatusWindow = progressStatusWindow;
 
             // Made on the export thread, so the Cancel button is hooked on the window's thread.
             _progressStatusWindow.Dispatcher.BeginInvoke(new NoArgDelegate(() =>
