@@ -16,8 +16,8 @@ namespace OSTExctactorProApp
 
         private List<CheckBox> _folderCheckBoxes = new List<CheckBox>();
 
-        public event EventHandler NotifyOwnerPreloadOLMEvent;
-        public event EventHandler NotifyOwnerPostloadOLMEvent;
+        public event EventHandler NotifyOwnerPreloadOSTEvent;
+        public event EventHandler NotifyOwnerPostloadOSTEvent;
 
         public FolderView()
         {
@@ -45,9 +45,9 @@ namespace OSTExctactorProApp
 
         public void LoadView(IProgressPresenterRef progress, string filePath)
         {
-            if (NotifyOwnerPreloadOLMEvent != null)
+            if (NotifyOwnerPreloadOSTEvent != null)
             {
-                NotifyOwnerPreloadOLMEvent(this, EventArgs.Empty);
+                NotifyOwnerPreloadOSTEvent(this, EventArgs.Empty);
             }
             progress.SetTitle(filePath);
 
@@ -86,9 +86,9 @@ namespace OSTExctactorProApp
                 MessageBox.Show(_ownerWindow, "Error occurred while loading your OST file.\n" + error, "OST Extractor Pro Alert");
             }
 
-            if (NotifyOwnerPostloadOLMEvent != null)
+            if (NotifyOwnerPostloadOSTEvent != null)
             {
-                NotifyOwnerPostloadOLMEvent(this, EventArgs.Empty);
+                NotifyOwnerPostloadOSTEvent(this, EventArgs.Empty);
             }
         }
 

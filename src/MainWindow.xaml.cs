@@ -97,7 +97,7 @@ namespace OSTExctactorProApp
 
             if (result.HasValue && result.Value == true)
             {
-                _OLMFilePath.Text = openFileDlg.FileName;
+                _OSTFilePath.Text = openFileDlg.FileName;
 				// A new proxy is created for each load; it only relays text to the loading
 				// overlay.
 				LoadingProgressProxy progressProxy = new LoadingProgressProxy(this);
@@ -109,16 +109,16 @@ namespace OSTExctactorProApp
         /// While a file loads, browsing and the folder tree are locked so a second load or export
         /// cannot start.
         /// </summary>
-        private void _FolderView_NotifyOwnerPreloadOLMEvent(object sender, EventArgs e)
+        private void _FolderView_NotifyOwnerPreloadOSTEvent(object sender, EventArgs e)
         {
-            _OpenOLMFilePanel.IsEnabled = false;
+            _OpenOSTFilePanel.IsEnabled = false;
             _LoadingProgressPanel.Visibility = Visibility.Visible;
             _FolderView.IsEnabled = false;
         }
 
-        void _FolderView_NotifyOwnerPostloadOLMEvent(object sender, EventArgs e)
+        void _FolderView_NotifyOwnerPostloadOSTEvent(object sender, EventArgs e)
         {
-            _OpenOLMFilePanel.IsEnabled = true;
+            _OpenOSTFilePanel.IsEnabled = true;
             _LoadingProgressPanel.Visibility = Visibility.Hidden;
             _FolderView.IsEnabled = true;
 
@@ -126,7 +126,7 @@ namespace OSTExctactorProApp
 
         private void ShowProgressPanel()
         {
-            _OpenOLMFilePanel.IsEnabled = false;
+            _OpenOSTFilePanel.IsEnabled = false;
             _FolderView.IsEnabled = false;
             _cancelButton.IsEnabled = true;
             _ExportSettingsPanel.IsEnabled = false;
@@ -164,7 +164,7 @@ namespace OSTExctactorProApp
 
         private void HideProgressPanel()
         {
-            _OpenOLMFilePanel.IsEnabled = true;
+            _OpenOSTFilePanel.IsEnabled = true;
             _FolderView.IsEnabled = true;
             _ExportSettingsPanel.IsEnabled = true;
             _ExportSettingsPanel.Visibility = Visibility.Visible;
