@@ -56,9 +56,9 @@ namespace OSTExctactorProApp
 
         void AboutMouseDown(object sender, MouseButtonEventArgs e)
         {
-            AboutWindow _aboutWindow = new AboutWindow();
-            _aboutWindow.Owner = this;
-            _aboutWindow.ShowDialog();
+            AboutWindow aboutWindow = new AboutWindow();
+            aboutWindow.Owner = this;
+            aboutWindow.ShowDialog();
         }
 
         void HelpLinkMouseDown(object sender, MouseButtonEventArgs e)
@@ -179,10 +179,9 @@ namespace OSTExctactorProApp
             // This runs on the export thread, so every UI change is queued through the Dispatcher.
             this.Dispatcher.BeginInvoke(new NoArgDelegate(this.ShowProgressPanel));
 
-            DateTime time = System.DateTime.Now;
             // Uses a 12-hour clock with AM/PM and dots instead of colons, because colons are not
             // allowed in Windows file names.
-            string formattedDate = time.ToString("dd-MMMM-yy hh.mm.ss tt");
+            string formattedDate = DateTime.Now.ToString("dd-MMMM-yy hh.mm.ss tt");
             _extendedlogFilePath = _outputDirectoryPath + "\\OST Extractor Pro Log - " + formattedDate + ".txt";
 
             // Calculate total export progress overall total
@@ -278,7 +277,7 @@ namespace OSTExctactorProApp
 
             _outputDirectoryPath = string.Empty;
 
-            var hwnd = new WindowInteropHelper(this as Window);
+            var hwnd = new WindowInteropHelper(this);
             string filePath = PlatformUtilities.BrowseForFolder("Select output folder", true, hwnd.Handle);
 
             // A cancelled picker, an empty path or a missing folder leaves no export started.
